@@ -644,6 +644,45 @@ namespace TumblrLight
 			// aapt resource value: 0x7f090058
 			public const int webViewShowImage = 2131296344;
 			
+			// aapt resource value: 0x7f090059
+			public const int VideoView = 2131296345;
+			
+			// aapt resource value: 0x7f09005a
+			public const int radioBlog = 2131296346;
+			
+			// aapt resource value: 0x7f09005b
+			public const int radioTag = 2131296347;
+			
+			// aapt resource value: 0x7f09005c
+			public const int searchAdView = 2131296348;
+			
+			// aapt resource value: 0x7f09005d
+			public const int slayout = 2131296349;
+			
+			// aapt resource value: 0x7f09005e
+			public const int swipeLayout = 2131296350;
+			
+			// aapt resource value: 0x7f09005f
+			public const int swipe_container1 = 2131296351;
+			
+			// aapt resource value: 0x7f090060
+			public const int txtBlogName = 2131296352;
+			
+			// aapt resource value: 0x7f090061
+			public const int txtComment = 2131296353;
+			
+			// aapt resource value: 0x7f090062
+			public const int txtLoading = 2131296354;
+			
+			// aapt resource value: 0x7f090063
+			public const int webview = 2131296355;
+			
+			// aapt resource value: 0x7f090064
+			public const int webviewDashboard = 2131296356;
+			
+			// aapt resource value: 0x7f090065
+			public const int webviewSearch = 2131296357;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -771,6 +810,24 @@ namespace TumblrLight
 			
 			// aapt resource value: 0x7f04001e
 			public const int ShowImageFullscreen = 2130968606;
+			
+			// aapt resource value: 0x7f04001f
+			public const int dashboardlayout = 2130968607;
+			
+			// aapt resource value: 0x7f040020
+			public const int likesLayout = 2130968608;
+			
+			// aapt resource value: 0x7f040021
+			public const int reblogLayout = 2130968609;
+			
+			// aapt resource value: 0x7f040022
+			public const int searchlayout = 2130968610;
+			
+			// aapt resource value: 0x7f040023
+			public const int settingsactivity = 2130968611;
+			
+			// aapt resource value: 0x7f040024
+			public const int showImageLayout = 2130968612;
 			
 			static Layout()
 			{
