@@ -14,6 +14,7 @@ using Android.Graphics;
 using DontPanic.TumblrSharp.Client;
 using DontPanic.TumblrSharp.OAuth;
 using IM.Delight.Android.Webview;
+using TumblrLight.Common;
 
 namespace TumblrLight
 {

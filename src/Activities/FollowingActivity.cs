@@ -161,7 +161,7 @@ namespace TumblrLight.Activities
         /// Backslashes are escaped first so that the ones added for quotes and line breaks are not
         /// doubled. Example: a'b\c becomes a\'b\\c.
         /// </summary>
-        private static string EscapeJsString(string value)
+        internal static string EscapeJsString(string value)
         {
             return (value ?? string.Empty)
                 .Replace("\\", "\\\\")
