@@ -51,6 +51,10 @@ namespace TumblrLight
 			switchShowVideo = FindViewById<Switch>(Resource.Id.switchVideo);
             txtBlogName = FindViewById<EditText>(Resource.Id.txtBlogName);
             
+            // Switches and the blog name are loaded before the handlers are bound, so loading one
+            // switch does not save the others before they are read.
+			InitSettings();
+
             // bind event handlers
             txtBlogName.TextChanged += BlogName_TextChanged;
 			switchAll.CheckedChange += SwitchShow_CheckedChange;
@@ -61,8 +65,6 @@ namespace TumblrLight
 			switchShowVideo.CheckedChange += SwitchShow_CheckedChange;
             btnLogout.Click += BtnLogout_Click;
             btnAbout.Click += BtnAbout_Click;
-
-			InitSettings();
 		}
 
         private void BlogName_TextChanged(object sender, Android.Text.TextChangedEventArgs e)

@@ -122,13 +122,13 @@ namespace Device
 			{
 				Action step = parts[0] switch
 				{
-					"tap" => () => Find(arg).PerformClick(),
+					"tap" => Tap(Find(arg)),
 					"type" => Type(arg),
-					"refresh" => () => (Find(arg) as SwipeRefreshLayout ?? throw new ArgumentException(arg + " can't be pulled to refresh")).PullToRefresh(),
+					"refresh" => (Find(arg) as SwipeRefreshLayout ?? throw new ArgumentException(arg + " can't be pulled to refresh")).PullToRefresh,
 					"tab" => Tab(arg),
 					"click" => Click(arg),
 					"js" => Script(arg),
-					"open" => () => Page().LoadUrl(arg),
+					"open" => Open(arg),
 					"dialog" => Dialog(arg),
 					"pick" => Pick(arg),
 					"back" => () => { if (Phone.Dialogs.Count > 0) Phone.Dialogs.Last().Dismiss(); else Phone.Top?.Finish(); },
@@ -142,6 +142,14 @@ namespace Device
 			{
 				return "error: " + e.Message;
 			}
+		}
+
+		static Action Tap(View view) => () => view.PerformClick();
+
+		static Action Open(string url)
+		{
+			var page = Page();
+			return () => page.LoadUrl(url);
 		}
 
 		static Action Type(string arg)

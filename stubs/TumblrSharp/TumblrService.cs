@@ -46,6 +46,8 @@ namespace DontPanic.TumblrSharp
 			public List<Post> Posts { get; set; } = new List<Post>();
 			public List<long> Likes { get; set; } = new List<long>();
 			public List<string> Following { get; set; } = new List<string>();
+			/// <summary>The last post id given out; ids of deleted posts are not given again.</summary>
+			public long LastId { get; set; }
 		}
 
 		static readonly JsonSerializerOptions json = new JsonSerializerOptions(JsonSerializerDefaults.Web) { WriteIndented = true };
@@ -229,7 +231,7 @@ namespace DontPanic.TumblrSharp
 		{
 			var post = new Post
 			{
-				Id = Data.Posts.Select(p => p.Id).DefaultIfEmpty(0).Max() + 1,
+				Id = Data.LastId = Math.Max(Data.LastId, Data.Posts.Select(p => p.Id).DefaultIfEmpty(0).Max()) + 1,
 				Blog = blog,
 				Type = type,
 				ReblogKey = Guid.NewGuid().ToString("N").Substring(0, 8),
