@@ -217,7 +217,7 @@ namespace TumblrLight.Activities
             {
                 // Advance the paging offset only after a fetch, so a re-render keeps the same
                 // page.
-                currentIndex += 20;
+                currentIndex += count;
             }
 
             updating = false;
@@ -257,7 +257,7 @@ namespace TumblrLight.Activities
             // Update index
             if (!remakeCurrent)
             {
-                currentIndex += 20;
+                currentIndex += count;
             }
 
             updating = false;
