@@ -31,6 +31,7 @@ namespace StandIn
 
 		static readonly Queue<Action> queue = new Queue<Action>();
 		static int operations;
+		static int foreignPosts;
 		static Thread uiThread;
 		static readonly UiContext context = new UiContext();
 
@@ -55,17 +56,21 @@ namespace StandIn
 			var old = SynchronizationContext.Current;
 			SynchronizationContext.SetSynchronizationContext(context);
 			uiThread = Thread.CurrentThread;
-			long timers = Timer.ActiveCount;
+			// Timers that the step starts post their work from another thread: the step is done when as
+			// many posts came from other threads as timers were started, and no timer is left.
+			long timers = Timer.ActiveCount, started = 0;
+			int posts = foreignPosts;
 			try
 			{
 				Run(step);
 				var until = DateTime.UtcNow.AddSeconds(10);
 				while (true)
 				{
+					started = Math.Max(started, Timer.ActiveCount - timers);
 					Action next = null;
 					lock (queue) if (queue.Count > 0) next = queue.Dequeue();
 					if (next != null) Run(next);
-					else if ((operations > 0 || Timer.ActiveCount > timers) && DateTime.UtcNow < until) Thread.Sleep(5);
+					else if ((operations > 0 || Timer.ActiveCount > timers || foreignPosts - posts < started) && DateTime.UtcNow < until) Thread.Sleep(5);
 					else break;
 				}
 			}
@@ -93,6 +98,7 @@ namespace StandIn
 
 		public static void Post(Action a)
 		{
+			if (Thread.CurrentThread != uiThread) Interlocked.Increment(ref foreignPosts);
 			lock (queue) queue.Enqueue(a);
 		}
 
