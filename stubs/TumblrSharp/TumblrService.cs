@@ -58,7 +58,7 @@ namespace DontPanic.TumblrSharp
 		static string SampleDir => Path.Combine(Path.GetDirectoryName(typeof(TumblrService).Assembly.Location), "sample");
 
 		/// <summary>The service's state, read again when TUMBLR_DATA names another file.</summary>
-		public static State Data
+		internal static State Data
 		{
 			get
 			{
