@@ -35,7 +35,6 @@ namespace Android.App
 	{
 		public Content.Intent Intent { get; set; }
 		internal TabActivity TabOwner;
-		public bool IsFinishing { get; private set; }
 		public View ContentView { get; private set; }
 		public Window Window { get; } = new Window();
 		public ActionBar ActionBar { get; } = new ActionBar();
@@ -79,7 +78,6 @@ namespace Android.App
 				TabOwner.Finish();
 				return;
 			}
-			IsFinishing = true;
 			Phone.Stack.Remove(this);
 		}
 	}

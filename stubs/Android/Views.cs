@@ -199,11 +199,6 @@ namespace Android.Widget
 		public Switch(Context context) : base(context) { Click += (s, e) => Checked = !Checked; }
 	}
 
-	public class CheckBox : CompoundButton
-	{
-		public CheckBox(Context context) : base(context) { Click += (s, e) => Checked = !Checked; }
-	}
-
 	/// <summary>RadioButtons in one RadioGroup exclude each other.</summary>
 	public class RadioButton : CompoundButton
 	{
