@@ -179,55 +179,63 @@ namespace TumblrLight
             // Set before the first await so scroll events that come during the request see a load
             // in progress.
             updating = true;
-            if (!remakeCurrent)
+            try
             {
-                if (dashboardSettings.ShowAll)
+                if (!remakeCurrent)
                 {
-                    // If the request with notes info throws, it is retried once without notes; an
-                    // exception from the retry goes to the caller.
-                    try
+                    if (dashboardSettings.ShowAll)
                     {
-                        posts = await TumblrHelper.GetDashboardPosts(0, currentIndex, count, PostType.All, true, true);
+                        // If the request with notes info throws, it is retried once without notes; an
+                        // exception from the retry is shown below.
+                        try
+                        {
+                            posts = await TumblrHelper.GetDashboardPosts(0, currentIndex, count, PostType.All, true, true);
+                        }
+                        catch
+                        {
+                            posts = await TumblrHelper.GetDashboardPosts(0, currentIndex, count, PostType.All, true, false);
+                        }
                     }
-                    catch
+                    else
                     {
-                        posts = await TumblrHelper.GetDashboardPosts(0, currentIndex, count, PostType.All, true, false);
+                        try
+                        {
+                            posts = await GetPostsByTypeAsync(0, currentIndex, count, true, true);
+                        }
+                        catch
+                        {
+                            posts = await GetPostsByTypeAsync(0, currentIndex, count, true, false);
+                        }
                     }
                 }
-                else
+                string mainHtml = TumblrHelper.GetHtmlTable(this, posts);
+                // This button is how the page asks for the next batch through the NativeInvoker
+                // bridge.
+                mainHtml += "<tr><td><input type='button' style='width: 100%; text-align: center; font-size: 20pt' value='Show next posts' onclick=\"NativeInvoker.requestNextPosts();\" /></tr></td>";
+
+
+                // save a copy for reblog
+                lastHtml = mainHtml;
+
+
+                // Load the HTML string into WebView
+                webview.LoadDataWithBaseURL(
+                        "file:///android_asset/",
+                        mainHtml,
+                        "text/html",
+                        "UTF-8",
+                        null);
+                if (!remakeCurrent)
                 {
-                    try
-                    {
-                        posts = await GetPostsByTypeAsync(0, currentIndex, count, true, true);
-                    }
-                    catch
-                    {
-                        posts = await GetPostsByTypeAsync(0, currentIndex, count, true, false);
-                    }
+                    // The offset moves by one page size per load. For example, with count 10 the
+                    // offsets are 0, 10, 20.
+                    currentIndex += count;
                 }
             }
-            string mainHtml = TumblrHelper.GetHtmlTable(this, posts);
-            // This button is how the page asks for the next batch through the NativeInvoker
-            // bridge.
-            mainHtml += "<tr><td><input type='button' style='width: 100%; text-align: center; font-size: 20pt' value='Show next posts' onclick=\"NativeInvoker.requestNextPosts();\" /></tr></td>";
-
-
-            // save a copy for reblog
-            lastHtml = mainHtml;
-
-
-            // Load the HTML string into WebView
-            webview.LoadDataWithBaseURL(
-                    "file:///android_asset/",
-                    mainHtml,
-                    "text/html",
-                    "UTF-8",
-                    null);
-            if (!remakeCurrent)
+            catch (Exception ex)
             {
-                // The offset moves by one page size per load. For example, with count 10 the
-                // offsets are 0, 10, 20.
-                currentIndex += count;
+                // A failed request keeps the page that is shown and says why.
+                Toast.MakeText(this, ex.Message, ToastLength.Short).Show();
             }
 
             updating = false;

@@ -54,6 +54,9 @@ namespace Tests
 			Assert.Contains("Staff", Page("webviewSearch"));
 			Run("back", "tap fab");
 			Assert.IsType<MakePostsTabsActivity>(Top);
+			ServiceDown();
+			Assert.Contains("toast: ", Run("back", "refresh swipe_container1"));
+			Assert.False(View<Android.Support.V4.Widget.SwipeRefreshLayout>("swipe_container1").Refreshing);
 		}
 
 		[Fact]
@@ -66,6 +69,10 @@ namespace Tests
 			Assert.IsType<LikesActivity>(Top);
 			Assert.Contains("Sunset", Page("webview"));
 			Assert.DoesNotContain("Be brief", Page("webview"));
+			Assert.Contains("toast: Blog \"nosuchblog\" not found", Run("js NativeInvoker.loadBlogLikes('nosuchblog')"));
+			ServiceDown();
+			Assert.Contains("toast: ", Run("back", "back", "refresh swipeLayout"));
+			Assert.False(View<Android.Support.V4.Widget.SwipeRefreshLayout>("swipeLayout").Refreshing);
 		}
 
 		[Fact]
@@ -78,6 +85,9 @@ namespace Tests
 			Assert.IsType<SearchActivity>(Top);
 			Assert.True(View<RadioButton>("radioBlog").Checked);
 			Assert.Contains("[Unfollow] [Posts] [Likes]", Page("webviewSearch"));
+			Start();
+			ServiceDown();
+			Assert.Contains("toast: ", Run("tab following"));
 		}
 
 		[Fact]

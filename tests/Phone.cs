@@ -56,6 +56,13 @@ namespace Tests
 			return Screen.Show();
 		}
 
+		/// <summary>From now on the service fails every request, as with the network down.</summary>
+		public static void ServiceDown()
+		{
+			File.WriteAllText(Path.Combine(Home, "down.json"), "down");
+			Environment.SetEnvironmentVariable("TUMBLR_DATA", Path.Combine(Home, "down.json"));
+		}
+
 		/// <summary>Runs commands as a user would; each must find its target and crash nothing.</summary>
 		public static string Run(params string[] commands)
 		{

@@ -116,44 +116,53 @@ namespace TumblrLight.Activities
 
             updating = true;
 
-            var following = await TumblrHelper.GetFollowing(currentIndex, count);
-            var posts = following.Result;
-
-            StringBuilder sb = new StringBuilder();
-            sb.AppendFormat("<!DOCTYPE html>" +
-                "<html>" +
-                "<head>" +
-                "<meta charset='UTF-8'>" +
-                "<meta name='viewport' content='width=device-width, initial-scale=1.0'>" +
-                "<style>{0}</style>" +
-                "<script>{1}</script>" +
-                "</head>" +
-                "<body><table border=0>",
-                ".tag{color:blue} html,body{font-size:14pt; table { padding-bottom:5pt }", TumblrHelper.script);
-            sb.AppendFormat("<tr><td><b>Following: {0}</b><br/><br/></td></tr>", following.Count);
-
-            foreach (var p in posts)
+            try
             {
-                // The name is used twice: JS-escaped and then HTML-encoded as the single-quoted
-                // onclick argument, and only HTML-encoded as the label. Example: a'b becomes a\'b,
-                // then a\&#39;b in the attribute, which the browser decodes back to a\'b for the
-                // script.
-                sb.AppendFormat("<tr><td>{0}  <label class='tag' onclick=\"NativeInvoker.blogInfo('{1}');\">({2})</label></td></tr>",
-                    WebUtility.HtmlEncode(p.Title ?? string.Empty),
-                    WebUtility.HtmlEncode(EscapeJsString(p.Name)),
-                    WebUtility.HtmlEncode(p.Name ?? string.Empty));
+                var following = await TumblrHelper.GetFollowing(currentIndex, count);
+                var posts = following.Result;
+
+                StringBuilder sb = new StringBuilder();
+                sb.AppendFormat("<!DOCTYPE html>" +
+                    "<html>" +
+                    "<head>" +
+                    "<meta charset='UTF-8'>" +
+                    "<meta name='viewport' content='width=device-width, initial-scale=1.0'>" +
+                    "<style>{0}</style>" +
+                    "<script>{1}</script>" +
+                    "</head>" +
+                    "<body><table border=0>",
+                    ".tag{color:blue} html,body{font-size:14pt; table { padding-bottom:5pt }", TumblrHelper.script);
+                sb.AppendFormat("<tr><td><b>Following: {0}</b><br/><br/></td></tr>", following.Count);
+
+                foreach (var p in posts)
+                {
+                    // The name is used twice: JS-escaped and then HTML-encoded as the single-quoted
+                    // onclick argument, and only HTML-encoded as the label. Example: a'b becomes a\'b,
+                    // then a\&#39;b in the attribute, which the browser decodes back to a\'b for the
+                    // script.
+                    sb.AppendFormat("<tr><td>{0}  <label class='tag' onclick=\"NativeInvoker.blogInfo('{1}');\">({2})</label></td></tr>",
+                        WebUtility.HtmlEncode(p.Title ?? string.Empty),
+                        WebUtility.HtmlEncode(EscapeJsString(p.Name)),
+                        WebUtility.HtmlEncode(p.Name ?? string.Empty));
+                }
+
+                // A short page means the end of the list, so no next button is added.
+                if (posts.Length >= count)
+                {
+                    sb.Append("<tr><td><input type='button' style='width: 100%; text-align: center; font-size: 20pt' value='Show next' onclick=\"NativeInvoker.requestNextPosts();\" /></tr></td>");
+                }
+
+                webview.LoadDataWithBaseURL("file:///android_asset/", sb.ToString(), "text/html", "UTF-8", null);
+
+                // Advances by 20, the same value as count.
+                currentIndex += 20;
+            }
+            catch (Exception ex)
+            {
+                // A failed request keeps the page that is shown and says why.
+                Toast.MakeText(this, ex.Message, ToastLength.Short).Show();
             }
 
-            // A short page means the end of the list, so no next button is added.
-            if (posts.Length >= count)
-            {
-                sb.Append("<tr><td><input type='button' style='width: 100%; text-align: center; font-size: 20pt' value='Show next' onclick=\"NativeInvoker.requestNextPosts();\" /></tr></td>");
-            }
-
-            webview.LoadDataWithBaseURL("file:///android_asset/", sb.ToString(), "text/html", "UTF-8", null);
-
-            // Advances by 20, the same value as count.
-            currentIndex += 20;
             updating = false;
         }
 

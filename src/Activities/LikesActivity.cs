@@ -3,6 +3,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Support.V4.Widget;
 using Android.Views;
+using Android.Widget;
 using DontPanic.TumblrSharp;
 using DontPanic.TumblrSharp.Client;
 using IM.Delight.Android.Webview;
@@ -176,7 +177,7 @@ namespace TumblrLight.Activities
                 await MakeBlogLikesHtml(false, false);
             }
 
-            // Stop the spinner only after the new page has been rendered.
+            // Stop the spinner once the new page has been rendered or the error has been shown.
             slayout.Refreshing = false;
         }
 
@@ -195,29 +196,37 @@ namespace TumblrLight.Activities
 
             // Set before the await so scroll events during the fetch don't start a second load.
             updating = true;
-            // remakeCurrent re-renders the posts already held without fetching or advancing the
-            // offset.
-            if (!remakeCurrent)
+            try
             {
-                posts = (await TumblrHelper.GetLikes(currentIndex, count)).Result;
+                // remakeCurrent re-renders the posts already held without fetching or advancing the
+                // offset.
+                if (!remakeCurrent)
+                {
+                    posts = (await TumblrHelper.GetLikes(currentIndex, count)).Result;
+                }
+
+                // Use posts as HTML content
+                string html = TumblrHelper.GetHtmlTable(this, posts);
+
+                // Attach "Show next button" at the bottom
+                html += "<tr><td><input type='button' style='width: 100%; text-align: center; font-size: 20pt' value='Show next posts' " +
+                        "onclick=\"NativeInvoker.requestNextPosts();\" /></tr></td>";
+
+                // Need to set base URL too, otherwise relative path (i.e. ../css/style.css) won't work
+                webview.LoadDataWithBaseURL("file:///android_asset/", html, "text/html", "UTF-8", null);
+
+                // Update index
+                if (!remakeCurrent)
+                {
+                    // Advance the paging offset only after a fetch, so a re-render keeps the same
+                    // page.
+                    currentIndex += count;
+                }
             }
-
-            // Use posts as HTML content
-            string html = TumblrHelper.GetHtmlTable(this, posts);
-
-            // Attach "Show next button" at the bottom
-            html += "<tr><td><input type='button' style='width: 100%; text-align: center; font-size: 20pt' value='Show next posts' " +
-                    "onclick=\"NativeInvoker.requestNextPosts();\" /></tr></td>";
-
-            // Need to set base URL too, otherwise relative path (i.e. ../css/style.css) won't work
-            webview.LoadDataWithBaseURL("file:///android_asset/", html, "text/html", "UTF-8", null);
-
-            // Update index
-            if (!remakeCurrent)
+            catch (Exception ex)
             {
-                // Advance the paging offset only after a fetch, so a re-render keeps the same
-                // page.
-                currentIndex += count;
+                // A failed request keeps the page that is shown and says why.
+                Toast.MakeText(this, ex.Message, ToastLength.Short).Show();
             }
 
             updating = false;
@@ -239,25 +248,33 @@ namespace TumblrLight.Activities
             }
 
             updating = true;
-            if (!remakeCurrent)
+            try
             {
-                posts = (await TumblrHelper.GetBlogLikes(blogName, currentIndex, count)).Result;
+                if (!remakeCurrent)
+                {
+                    posts = (await TumblrHelper.GetBlogLikes(blogName, currentIndex, count)).Result;
+                }
+
+                // Use posts as HTML content
+                string html = TumblrHelper.GetHtmlTable(this, posts);
+
+                // Attach "Show next button" at the bottom
+                html += "<tr><td><input type='button' style='width: 100%; text-align: center; font-size: 20pt' value='Show next posts' " +
+                        "onclick=\"NativeInvoker.requestNextPosts();\" /></tr></td>";
+
+                // Need to set base URL too, otherwise relative path (i.e. ../css/style.css) won't work
+                webview.LoadDataWithBaseURL("file:///android_asset/", html, "text/html", "UTF-8", null);
+
+                // Update index
+                if (!remakeCurrent)
+                {
+                    currentIndex += count;
+                }
             }
-
-            // Use posts as HTML content
-            string html = TumblrHelper.GetHtmlTable(this, posts);
-
-            // Attach "Show next button" at the bottom
-            html += "<tr><td><input type='button' style='width: 100%; text-align: center; font-size: 20pt' value='Show next posts' " +
-                    "onclick=\"NativeInvoker.requestNextPosts();\" /></tr></td>";
-
-            // Need to set base URL too, otherwise relative path (i.e. ../css/style.css) won't work
-            webview.LoadDataWithBaseURL("file:///android_asset/", html, "text/html", "UTF-8", null);
-
-            // Update index
-            if (!remakeCurrent)
+            catch (Exception ex)
             {
-                currentIndex += count;
+                // A failed request keeps the page that is shown and says why.
+                Toast.MakeText(this, ex.Message, ToastLength.Short).Show();
             }
 
             updating = false;
