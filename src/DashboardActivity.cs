@@ -249,11 +249,11 @@ namespace TumblrLight
 
             if (dashboardSettings.ShowVideo && dashboardSettings.ShowText)
             {
-                type = dashboardSettings.ShowQuote ? PostType.Photo : PostType.Video;
+                type = dashboardSettings.ShowQuote && dashboardSettings.ShowPictures ? PostType.Photo : PostType.Video;
             }
             else if (dashboardSettings.ShowVideo)
             {
-                type = (dashboardSettings.ShowAudio || dashboardSettings.ShowPictures || dashboardSettings.ShowQuote) ? PostType.Photo : PostType.Video;
+                type = dashboardSettings.ShowPictures ? PostType.Photo : PostType.Video;
             }
             else if (dashboardSettings.ShowQuote && dashboardSettings.ShowPictures && dashboardSettings.ShowAudio)
             {

@@ -32,8 +32,9 @@ namespace Tests
 		{
 			var cases = new[]
 			{
-				("Text", "Welcome Mine"), ("Video Text", "Clip"), ("Video Text Quote", "Sunset"), ("Video Audio", "Sunset"),
-				("Video", "Clip"), ("Quote Pictures Audio", "Sunset"), ("Quote", "Be brief"), ("Pictures", "Sunset"), ("Audio", "Song"),
+				("Text", "Welcome Mine"), ("Video Text", "Clip"), ("Video Text Quote", "Clip"), ("Video Text Quote Pictures", "Sunset"),
+				("Video Audio", "Clip"), ("Video Audio Pictures", "Sunset"), ("Video", "Clip"), ("Quote Pictures Audio", "Sunset"),
+				("Quote", "Be brief"), ("Pictures", "Sunset"), ("Audio", "Song"),
 			};
 			var markers = new[] { "Welcome", "Mine", "Clip", "Sunset", "Be brief", "Song" };
 			foreach (var (switches, shown) in cases)
