@@ -57,8 +57,9 @@ namespace StandIn
 			SynchronizationContext.SetSynchronizationContext(context);
 			uiThread = Thread.CurrentThread;
 			// Timers that the step starts post their work from another thread: the step is done when as
-			// many posts came from other threads as timers were started, and no timer is left.
-			long timers = Timer.ActiveCount, started = 0;
+			// many posts came from other threads as timers were started, and no timer is left. Only the
+			// app's own timers count: the test host's come and go at any time.
+			long timers = AppTimers(), started = 0;
 			int posts = foreignPosts;
 			try
 			{
@@ -66,11 +67,17 @@ namespace StandIn
 				var until = DateTime.UtcNow.AddSeconds(10);
 				while (true)
 				{
-					started = Math.Max(started, Timer.ActiveCount - timers);
+					long active = AppTimers();
+					started = Math.Max(started, active - timers);
 					Action next = null;
-					lock (queue) if (queue.Count > 0) next = queue.Dequeue();
+					int foreign;
+					lock (queue)
+					{
+						if (queue.Count > 0) next = queue.Dequeue();
+						foreign = foreignPosts;
+					}
 					if (next != null) Run(next);
-					else if ((operations > 0 || Timer.ActiveCount > timers || foreignPosts - posts < started) && DateTime.UtcNow < until) Thread.Sleep(5);
+					else if ((operations > 0 || active > timers || foreign - posts < started) && DateTime.UtcNow < until) Thread.Sleep(5);
 					else break;
 				}
 			}
@@ -98,9 +105,36 @@ namespace StandIn
 
 		public static void Post(Action a)
 		{
-			if (Thread.CurrentThread != uiThread) Interlocked.Increment(ref foreignPosts);
-			lock (queue) queue.Enqueue(a);
+			lock (queue)
+			{
+				queue.Enqueue(a);
+				if (Thread.CurrentThread != uiThread) foreignPosts++;
+			}
 		}
+
+		static readonly Type timerQueue = typeof(Timer).Assembly.GetType("System.Threading.TimerQueue");
+
+		/// <summary>The app's timers that are still due, read from the runtime's timer queues.</summary>
+		static long AppTimers()
+		{
+			long count = 0;
+			foreach (var timers in (Array)timerQueue.GetProperty("Instances", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null))
+			{
+				using (((Lock)timerQueue.GetProperty("SharedLock", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(timers)).EnterScope())
+				{
+					foreach (var list in new[] { "_shortTimers", "_longTimers" })
+					{
+						for (var timer = Field(timers, list); timer != null; timer = Field(timer, "_next"))
+						{
+							if ((Field(timer, "_timerCallback") as Delegate)?.Method.Module.Assembly == App) count++;
+						}
+					}
+				}
+			}
+			return count;
+		}
+
+		static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
 		class UiContext : SynchronizationContext
 		{
