@@ -181,12 +181,23 @@ namespace Tests
 		public void Job12_ImageFullscreenSavesTheImage()
 		{
 			Start();
+			var dashboard = View<WebView>("webviewDashboard");
 			Click("webviewDashboard", "NativeInvoker.showImageFullscreen('pics', '" + FileUrl("photo.png") + "');");
 			Assert.IsType<ShowImageFullscreenActivity>(Top);
 			var screen = Click("webview", "NativeInvoker.saveCurrentImage();");
 			var saved = Directory.GetFiles(Path.Combine(Home, "sdcard", "TumblrLight", "Downloads")).Single();
 			Assert.Contains("toast: " + saved, screen);
+			Assert.EndsWith(".png", saved);
 			Assert.Equal(File.ReadAllBytes(Path.Combine(Home, "photo.png")), File.ReadAllBytes(saved));
+			// Another image tapped while the single-instance screen is still open, as after a task switch
+			File.WriteAllBytes(Path.Combine(Home, "other.gif"), "GIF89a"u8.ToArray());
+			StandIn.Phone.Do(() => StandIn.Phone.RunScript(dashboard, "NativeInvoker.showImageFullscreen('pics', '" + FileUrl("other.gif") + "');"));
+			Assert.Equal("[image other.gif]\n[Save]", Page("webview"));
+			Click("webview", "NativeInvoker.saveCurrentImage();");
+			Assert.Equal("GIF89a"u8.ToArray(), File.ReadAllBytes(Directory.GetFiles(Path.Combine(Home, "sdcard", "TumblrLight", "Downloads"), "*.gif").Single()));
+			StandIn.Phone.Do(() => StandIn.Phone.RunScript(dashboard, "NativeInvoker.showImageFullscreen('pics', '" + FileUrl("missing.png") + "');"));
+			Assert.Contains("toast: Could not find file", Click("webview", "NativeInvoker.saveCurrentImage();"));
+			Assert.Empty(StandIn.Phone.Dialogs);
 		}
 
 		[Fact]

@@ -103,19 +103,36 @@ namespace TumblrLight.Activities
         }
 
         /// <summary>
+        /// Reopening the single instance brings the new image here, not to OnCreate.
+        /// </summary>
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            Intent = intent;
+            imgsrc = Intent.GetStringExtra("imgsrc") ?? string.Empty;
+            blogName = Intent.GetStringExtra("blogName") ?? string.Empty;
+            if (imgsrc != lastSrc)
+            {
+                ShowImage();
+            }
+            lastSrc = imgsrc;
+        }
+
+        /// <summary>
         /// Occurs when user taps on "Save Image"
         /// Downloads the image and saves to a specific location.
         /// </summary>
         /// <param name="source"></param>
         private async void Invoker_OnSaveCurrentImageAsync(object source, EventArgs e)
         {
+            ProgressDialog progress = null;
             try
             {
                 // If image has to be downloaded
                 if (imgData == null)
                 {
                     // Show progress dialog
-                    ProgressDialog progress = new ProgressDialog(this);
+                    progress = new ProgressDialog(this);
                     progress.SetTitle("Saving image");
                     progress.SetMessage("Saving image, please wait...");
                     progress.SetCancelable(false);
@@ -126,7 +143,7 @@ namespace TumblrLight.Activities
                         imgData = await client.DownloadDataTaskAsync(imgsrc);
 						// The extension is picked by searching the downloaded bytes, decoded as
 						// text, for an extension string. This overrides the one taken from the
-						// URL, and falls back to .jpg when none is found.
+						// URL, which stays when none is found (.jpg when the URL gave none).
 						string extensiontest = Encoding.UTF8.GetString(imgData);
 						if (extensiontest.Contains(".png"))
 						{
@@ -146,7 +163,7 @@ namespace TumblrLight.Activities
 						}
 						else
 						{
-							extension = ".jpg";
+							extension = extension ?? ".jpg";
 						}
                     }
 
@@ -181,11 +198,13 @@ namespace TumblrLight.Activities
             }
             catch (UnauthorizedAccessException)
             {
+                progress?.Dismiss();
                 Toast.MakeText(this, "Please grant storage permissions", ToastLength.Long).Show();
                 StartActivity(new Intent(Android.Provider.Settings.ActionApplicationDetailsSettings, Android.Net.Uri.Parse("package:" + PackageName)));
             }
             catch (Exception ex)
             {
+                progress?.Dismiss();
                 Toast.MakeText(this, ex.Message, ToastLength.Short).Show();
             }
         }
@@ -200,6 +219,9 @@ namespace TumblrLight.Activities
             {
                 // Show loading textview
                 txtLoading.Visibility = Android.Views.ViewStates.Visible;
+
+                // Save downloads the new image, not the bytes of the last one
+                imgData = null;
 
                 // Get file extension
                 if (imgsrc.EndsWith(".png"))

@@ -46,6 +46,10 @@ namespace Android.App
 
 		protected virtual void OnCreate(Bundle savedInstanceState) { }
 
+		internal void NewIntent(Content.Intent intent) => OnNewIntent(intent);
+
+		protected virtual void OnNewIntent(Content.Intent intent) { }
+
 		protected virtual void OnActivityResult(int requestCode, Result resultCode, Content.Intent data) { }
 
 		/// <summary>Answers a content pick that this activity asked for.</summary>

@@ -144,14 +144,24 @@ namespace StandIn
 			public override void OperationCompleted() => Interlocked.Decrement(ref operations);
 		}
 
-		/// <summary>Creates the activity that an intent names and runs its OnCreate; an intent with
-		/// only an action is shown as started.</summary>
+		/// <summary>Creates the activity that an intent names and runs its OnCreate, or hands the intent
+		/// to an open single-instance one; an intent with only an action is shown as started.</summary>
 		internal static Activity StartActivity(Intent intent, TabActivity tabOwner = null)
 		{
 			if (intent.Component == null)
 			{
 				Started.Add(intent);
 				return null;
+			}
+			// A single-instance activity that is open comes to the top and gets the intent, as on Android.
+			var open = intent.Component.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == Android.Content.PM.LaunchMode.SingleInstance
+				? Stack.FirstOrDefault(a => a.GetType() == intent.Component) : null;
+			if (open != null)
+			{
+				Stack.Remove(open);
+				Stack.Add(open);
+				open.NewIntent(intent);
+				return open;
 			}
 			var activity = (Activity)Activator.CreateInstance(intent.Component);
 			activity.Intent = intent;
