@@ -113,7 +113,7 @@ namespace TumblrLight.Common
                 activityVideoView.AddView(videoViewContainer, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
                 activityVideoView.Visibility = ViewStates.Visible;
 
-                if (focusedChild.GetType() == typeof(VideoView))
+                if (focusedChild?.GetType() == typeof(VideoView))
                 {
                     // android.widget.VideoView (typical usage)
                     VideoView videoView = (VideoView)focusedChild;
@@ -128,7 +128,7 @@ namespace TumblrLight.Common
                     // Other classes, including:
                     // - android.webkit.HTML5VideoFullScreen$VideoSurfaceView, which inherits from android.view.SurfaceView
                     // - android.webkit.HTML5VideoFullScreen$VideoTextureView, which inherits from android.view.TextureView
-                    if (webView != null && webView.Settings.JavaScriptEnabled && focusedChild.GetType() == typeof(SurfaceView))
+                    if (webView != null && webView.Settings.JavaScriptEnabled && focusedChild?.GetType() == typeof(SurfaceView))
                     {
                         // Run javascript code that detects the video end and notifies the Javascript interface
                         string js = "javascript:";
@@ -163,9 +163,15 @@ namespace TumblrLight.Common
             }
         }
         
+        // Called by the web view with no orientation.
+        public override void OnShowCustomView (View view, ICustomViewCallback callback)
+        {
+            this.OnShowCustomView(view, Android.Content.PM.ScreenOrientation.Unspecified, callback);
+        }
+
         /// <summary>
         /// Overload with an int orientation. The orientation is dropped and the request goes to the
-        /// base two-argument OnShowCustomView.
+        /// two-argument OnShowCustomView.
         /// </summary>
         public void OnShowCustomView (View view, int requestedOrientation, ICustomViewCallback callback)
         {
@@ -193,6 +199,10 @@ namespace TumblrLight.Common
                 // Reset video related variables
                 this.isVideoFullscreen = false;
                 this.videoViewContainer = null;
+                if (videoViewCallback != null)
+                {
+                    videoViewCallback.OnCustomViewHidden();
+                }
                 this.videoViewCallback = null;
 
                 // Notify full-screen change
@@ -202,6 +212,8 @@ namespace TumblrLight.Common
                 }
             }
         }
+
+        public override View VideoLoadingProgressView => GetVideoLoadingProgressView();
 
         /// <summary>
         /// Returns the caller's loading view made visible, or the base default when none was given.
@@ -216,7 +228,7 @@ namespace TumblrLight.Common
             }
             else
             {
-                return VideoLoadingProgressView;
+                return base.VideoLoadingProgressView;
             }
         }
 

@@ -34,7 +34,7 @@ namespace Android.Webkit
 		public virtual void OnShowCustomView(View view, ICustomViewCallback callback) { }
 		public virtual void OnShowCustomView(View view, Content.PM.ScreenOrientation requestedOrientation, ICustomViewCallback callback) { }
 		public virtual void OnHideCustomView() { }
-		public View VideoLoadingProgressView => null;
+		public virtual View VideoLoadingProgressView => null;
 	}
 
 	public class WebView : ViewGroup
