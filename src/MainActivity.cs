@@ -74,12 +74,9 @@ namespace TumblrLight
 				CreateTab(typeof(Activities.FollowingActivity), "following", "Following", Resource.Drawable.Icon);
 				CreateTab(typeof(SearchActivity), "search", "Search", Resource.Drawable.Icon);
 				CreateTab(typeof(SettingsActivity), "settings", "Settings", Resource.Drawable.Icon);
-
-				init = true;
 			}
 
-			// init was set to true at the end of the block above, so this branch never runs on the
-			// same instance and the ad SDK is not initialized here.
+			// The ad SDK is initialized once per instance, after the setup above; init is set here.
 			if(!init)
             {
 				MobileAds.Initialize(ApplicationContext, id);

@@ -131,7 +131,7 @@ namespace TumblrLight.Activities
                     "<script>{1}</script>" +
                     "</head>" +
                     "<body><table border=0>",
-                    ".tag{color:blue} html,body{font-size:14pt; table { padding-bottom:5pt }", TumblrHelper.script);
+                    ".tag{color:blue} html,body{font-size:14pt} table { padding-bottom:5pt }", TumblrHelper.script);
                 sb.AppendFormat("<tr><td><b>Following: {0}</b><br/><br/></td></tr>", following.Count);
 
                 foreach (var p in posts)

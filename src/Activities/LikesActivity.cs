@@ -244,7 +244,7 @@ namespace TumblrLight.Activities
             // Show loading wheel
             if (showLoadingWheel)
             {
-                webview.LoadData(TumblrHelper.loadingWheelHtml, "text/html", "UTF-8");
+                webview.LoadDataWithBaseURL("file:///android_asset/", TumblrHelper.loadingWheelHtml, "text/html", "UTF-8", null);
             }
 
             updating = true;
