@@ -113,14 +113,16 @@ namespace StandIn
 		}
 
 		static readonly Type timerQueue = typeof(Timer).Assembly.GetType("System.Threading.TimerQueue");
+		static readonly PropertyInfo timerQueues = timerQueue.GetProperty("Instances", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+		static readonly PropertyInfo timerQueueLock = timerQueue.GetProperty("SharedLock", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 
 		/// <summary>The app's timers that are still due, read from the runtime's timer queues.</summary>
 		static long AppTimers()
 		{
 			long count = 0;
-			foreach (var timers in (Array)timerQueue.GetProperty("Instances", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null))
+			foreach (var timers in (Array)timerQueues.GetValue(null))
 			{
-				using (((Lock)timerQueue.GetProperty("SharedLock", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(timers)).EnterScope())
+				using (((Lock)timerQueueLock.GetValue(timers)).EnterScope())
 				{
 					foreach (var list in new[] { "_shortTimers", "_longTimers" })
 					{
