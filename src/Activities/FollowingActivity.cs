@@ -154,8 +154,7 @@ namespace TumblrLight.Activities
 
                 webview.LoadDataWithBaseURL("file:///android_asset/", sb.ToString(), "text/html", "UTF-8", null);
 
-                // Advances by 20, the same value as count.
-                currentIndex += 20;
+                currentIndex += count;
             }
             catch (Exception ex)
             {
