@@ -204,8 +204,7 @@ namespace TumblrLight.Activities
                     }
                     catch
                     {
-                        var tposts = await TumblrHelper.GetPosts(blogName, currentIndex, count, DontPanic.TumblrSharp.PostType.All, true, false, PostFilter.None, null);
-                        posts = tposts.Result;
+                        posts = (await TumblrHelper.GetPosts(blogName, currentIndex, count, DontPanic.TumblrSharp.PostType.All, true, false, PostFilter.None, null)).Result;
                     }
                 }
                 

@@ -124,8 +124,8 @@ namespace TumblrLight.Activities
             float webviewheightPx = (webviewheightDp * Resources.DisplayMetrics.Density) - webview.Width;
 
             // If user scrolled to the end, load more posts
-            float yPos = (Math.Min(ScrollY / (webviewheightPx - Resources.DisplayMetrics.Density), 1) * 100) * 1;
-            float xPos = (Math.Min(ScrollX / (webviewwidthDp - Resources.DisplayMetrics.Density), 1) * 100) * 1;
+            float yPos = Math.Min(ScrollY / (webviewheightPx - Resources.DisplayMetrics.Density), 1) * 100;
+            float xPos = Math.Min(ScrollX / (webviewwidthDp - Resources.DisplayMetrics.Density), 1) * 100;
 
             // Load the next page once either axis is past 98 percent.
             if (xPos > 98 || yPos > 98)
