@@ -32,7 +32,7 @@ namespace TumblrLight.Activities
                 MakeTrullyFullscreen();
                 // Declared before it is assigned so that the callback can dispose its own timer.
                 System.Threading.Timer otimer = null;
-                // Fires once after 3 s, since a period of -1 ms means no repeat. It then reapplies
+                // Fires once after 3 s, since an infinite period means no repeat. It then reapplies
                 // the fullscreen flags on the UI thread.
                 otimer = new System.Threading.Timer((e) =>
                 {
@@ -41,7 +41,7 @@ namespace TumblrLight.Activities
                         MakeTrullyFullscreen();
                         otimer.Dispose();
                     });
-                }, null, System.TimeSpan.FromSeconds(3), System.TimeSpan.FromMilliseconds(-1));
+                }, null, System.TimeSpan.FromSeconds(3), System.Threading.Timeout.InfiniteTimeSpan);
             }
             catch { }
 
