@@ -174,11 +174,11 @@ namespace TumblrLight
         // On user makes vertical WebView scroll and reaches the bottom: [Show next posts] event handler
         private void Webview_ScrollChange(object sender, float ScrollX, float ScrollY)
 		{
-			float webViewWidth = webview.ContentHeight * webview.ScaleY;//real page height
-			float webViewWidth2 = webview.ContentHeight * webview.ScaleX * Resources.DisplayMetrics.Density - webview.Height;//screen width
-			float webViewHeight = webViewWidth * Resources.DisplayMetrics.Density - webview.Width;//screen height
+			float pageHeight = webview.ContentHeight * webview.ScaleY;//real page height
+			float webViewWidth = webview.ContentHeight * webview.ScaleX * Resources.DisplayMetrics.Density - webview.Height;//screen width
+			float webViewHeight = pageHeight * Resources.DisplayMetrics.Density - webview.Width;//screen height
 			float vertScroll = Math.Min((ScrollY / (webViewHeight - Resources.DisplayMetrics.Density)), 1.0f) * 100.0f;//vertical scroll percent
-			float horzScroll = Math.Min((ScrollX / (webViewWidth2 - Resources.DisplayMetrics.Density)), 1.0f) * 100.0f;//hotizontal scroll
+			float horzScroll = Math.Min((ScrollX / (webViewWidth - Resources.DisplayMetrics.Density)), 1.0f) * 100.0f;//hotizontal scroll
 
 			if (horzScroll > 98 || vertScroll > 98)
 			{
