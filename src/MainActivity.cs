@@ -338,7 +338,7 @@ namespace TumblrLight
 
         [Export("followBlog")]
         [JavascriptInterface]
-        public void FollowBlogAsync(Java.Lang.String blogUrl)
+        public void FollowBlog(Java.Lang.String blogUrl)
         {
             TumblrHelper.FollowBlog(blogUrl.ToString());
 
@@ -361,7 +361,7 @@ namespace TumblrLight
         public void UnfollowBlog(Java.Lang.String blogUrl)
         {
             TumblrHelper.UnfollowBlog(blogUrl.ToString());
-            // Same reduction as in FollowBlogAsync; both must stay identical or a follow and its
+            // Same reduction as in FollowBlog; both must stay identical or a follow and its
             // unfollow will use different keys.
             string blog = blogUrl.ToString().Replace("http://", string.Empty).Replace("https://", string.Empty).Replace(".tumblr.com", string.Empty).Replace("/", string.Empty);
             if (TumblrHelper.dicFollwedBlogs.ContainsKey(blog))

@@ -47,7 +47,7 @@ namespace TumblrLight.Common
 			get { return new TumblrClientFactory().Create<TumblrClient>(consumerKey, consumerSecret, accessToken); }
 		}
 
-		// A blog given by URL or by name, reduced to its name as NativeInvoker.FollowBlogAsync does.
+		// A blog given by URL or by name, reduced to its name as NativeInvoker.FollowBlog does.
 		static string BlogName(string blog)
 		{
 			return blog.Replace("http://", string.Empty).Replace("https://", string.Empty).Replace(".tumblr.com", string.Empty).Replace("/", string.Empty);
